@@ -295,12 +295,14 @@ public class GameplayScript : MonoBehaviour {
 		}
 	}
 	
+	// The scene's Start button: play begins here.
 	public void ShowGameButtons()
 	{
 		foreach (GameObject gameButton in GameButtons)
 		{
 			gameButton.SetActive(true);
 		}
+		isGameStarted=true;
 	}
 	
 	void Update()
