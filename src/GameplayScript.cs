@@ -484,4 +484,8 @@ public class GameplayScript : MonoBehaviour {
 		PlayerPrefs.SetInt("AdCallNo",adcallno);
    	pausedialouge.SetActive(true);
    }
+   
+   public void ShowChartboostAd(){
+		Chartboost.showInterstitial("Default");
+   }
 }
