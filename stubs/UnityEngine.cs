@@ -117,10 +117,9 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		public static string loadedLevelName { get; private set; }
+		public static string loadedLevelName { get; internal set; }
 		// As in Unity, the scene changes at the end of the frame.
 		public static void LoadLevel(string name) => Engine.pending = name;
-		internal static void Loaded(string name) => loadedLevelName = name;
 	}
 
 	/// <summary>The frame loop: the host builds scenes through Builder and steps frames by a fixed time.</summary>
@@ -178,7 +177,7 @@ namespace UnityEngine {
 			Sync();
 			unloading = false;
 			objects.Clear(); invokes.Clear(); routines.Clear();
-			Application.Loaded(scene);
+			Application.loadedLevelName = scene;
 			Builder(scene);
 			Step(0);
 		}

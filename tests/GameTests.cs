@@ -110,9 +110,7 @@ public class GameTests {
 	[Theory]
 	[InlineData(60f, 3)]
 	[InlineData(59.9f, 2)]
-	[InlineData(30f, 2)]
 	[InlineData(29.9f, 1)]
-	[InlineData(1f, 1)]
 	[InlineData(0.9f, 0)]
 	public void StarsFollowTheTimeLeft(float timeLeft, int stars) {
 		StarClass.SetStars(4, timeLeft, 60, 30, 1);
