@@ -10,6 +10,8 @@ public static class Host {
 	public const float Frame = 0.02f;
 	static readonly string[] Scenes = { "MainMenu 1", "MainMenu", "Gameplay", "Environment Selection" };
 
+	static Host() { Engine.Builder = Build; }
+
 	static void Main(string[] args) {
 		Do("load " + (args.Length > 0 ? args[0] : "MainMenu 1"));
 		string line;
@@ -22,13 +24,11 @@ public static class Host {
 		var arg = words.Length > 1 ? words[1] : "";
 		var target = GameObject.Find(arg);
 		var button = target?.GetComponent<Button>();
-		var bike = GameObject.Find("Bike");
 		switch (words[0]) {
 			case "wait" when float.TryParse(arg, out var seconds):
 				for (int i = 0; i < Math.Round(seconds / Frame); i++) Engine.Step(Frame);
 				return;
 			case "load" when Scenes.Contains(arg):
-				Engine.Builder = Build;
 				Engine.Load(arg);
 				return;
 			case "click" when button != null:
@@ -36,7 +36,7 @@ public static class Host {
 				else Console.WriteLine(arg + " is disabled");
 				Engine.Flush();
 				return;
-			case "touch" when target != null && bike != null:
+			case "touch" when target != null && GameObject.Find("Bike") is GameObject bike:
 				Engine.Touch(bike, target);
 				return;
 			case "show":
