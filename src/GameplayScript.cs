@@ -335,6 +335,7 @@ public class GameplayScript : MonoBehaviour {
 	/// </summary>
 	public void GameFailForAdsCalling(){
 		GameObject.Find("LevelFailed").transform.GetComponent<Text>().enabled=true;
+		isGameComplete=true;
 		Invoke ("AdsCalling",2f);
 		Invoke ("pleasewaitImage",3f);
 		Invoke ("ShowGameOver",4f);
@@ -342,6 +343,7 @@ public class GameplayScript : MonoBehaviour {
 	
 	public void GameCompleteForAdsCalling(){
 		GameObject.Find("LevelEnd").transform.GetComponent<Text>().enabled=true;
+		isGameComplete=true;
 		Invoke ("AdsCalling",2f);
 		Invoke ("pleasewaitImage",3f);
 		Invoke ("ShowGameComplete",4f);

@@ -200,7 +200,8 @@ public class GameTests {
 		Assert.Equal(3, StarsShown(2));
 
 		PlayerPrefs.SetInt("CurrentLevel", 0);
-		Do("load Gameplay", "click Start", "touch Finish", "wait 4");
+		Do("load Gameplay", "click Start", "wait 87", "touch Finish", "wait 4");
+		Assert.False(Game.GameFailDialog.activeSelf || Get<AudioSource>("LevelFailsound").isPlaying);
 		Assert.Equal("0", Game.RewardText.text);
 		Assert.Equal((1, 3), (PlayerPrefs.GetInt("CurrentLevel"), PlayerPrefs.GetInt("totalLevels")));
 	}
