@@ -370,7 +370,7 @@ public class GameplayScript : MonoBehaviour {
 	
 	
    
-   //Shows game complete dialog when game is over
+   //Shows game fail dialog when game is over
    public void ShowGameOver()
    {   
    
@@ -406,10 +406,9 @@ public class GameplayScript : MonoBehaviour {
 		
 		RewardText.text = "" + playercontroller.coinscore +"";
 		
-		float f = currentTime;
 		//Find Star and saveit in playerprefs
 		
-		StarClass.SetStars(CurrentLevel,f,star1,star2,star3);
+		StarClass.SetStars(CurrentLevel,currentTime,star1,star2,star3);
 		
 		print("here Web are total levels" + totallevels);
 		print("here Web are current level" + CurrentLevel);
@@ -431,8 +430,7 @@ public class GameplayScript : MonoBehaviour {
 		Bike.GetComponent<Rigidbody>().isKinematic=true;	
 		GameObject.Find("GPSound").GetComponent<AudioSource>().Stop();
 		GameObject.Find("LevelCompleteSound").GetComponent<AudioSource>().Play();
-		 float p = PlayerPrefs.GetFloat("Time");
-		 print(p);
+		 print(PlayerPrefs.GetFloat("Time"));
         
    }
    
