@@ -206,11 +206,6 @@ public class GameplayScript : MonoBehaviour {
 			trailMaterials[0]=mat[8];
 			Bike.transform.GetChild(3).GetComponent<TrailRenderer>().sharedMaterials=trailMaterials;
 			Bike.transform.GetChild(1).GetComponent<MeshRenderer>().sharedMaterials=bikeMaterials;
-			// These thresholds are set twice in this branch with the same values, so removing
-			// either copy changes nothing.
-			star1=150;
-			star2=90;
-			star3=1;
 			Levels[6].SetActive(true);
 			leveltext.text="Level 7";
 			cratecount=4;
