@@ -52,9 +52,7 @@ public class GameplayScript : MonoBehaviour {
 		isGameStarted=false;
 		isGameComplete=false;
 		HideGameButtons();
-			// The gameplay sound object is active only when the menu's sound flag is false, so the
-			// two are inverted on purpose to match the menu's meaning.
-			if(MainMenuScriptNew.isSoundOn){	
+			if(MainMenuScriptNew.isSoundOff){	
 				GPsound.SetActive(false); 
 			 }
 			 else{

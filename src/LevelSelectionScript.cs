@@ -76,7 +76,7 @@ public class LevelSelectionScript : MonoBehaviour {
 		
 		
 		
-	if(MainMenuScriptNew.isSoundOn){
+	if(MainMenuScriptNew.isSoundOff){
 		sound.SetActive(false);   
 	}
 	else{

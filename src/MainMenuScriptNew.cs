@@ -2,11 +2,12 @@ using UnityEngine;
 
 public class MainMenuScriptNew : MonoBehaviour {
 
-	// The main menu's sound flag, read by the level selection and the gameplay scene.
-	public static bool isSoundOn;
+	// True while the main menu's sound is switched off; the level selection and the gameplay scene
+	// hide their sound objects then.
+	public static bool isSoundOff;
 
 	// The sound button toggles the flag.
 	public void SoundButtonClicked(){
-		isSoundOn=!isSoundOn;
+		isSoundOff=!isSoundOff;
 	}
 }

@@ -15,7 +15,7 @@ public class GameTests {
 	public GameTests() {
 		Console.SetOut(log);
 		PlayerPrefs.DeleteAll();
-		MainMenuScriptNew.isSoundOn = false;
+		MainMenuScriptNew.isSoundOff = false;
 	}
 
 	static void Do(params string[] lines) { foreach (var line in lines) Host.Do(line); }
